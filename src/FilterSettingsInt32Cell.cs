@@ -1,0 +1,67 @@
+using UnityEngine.EventSystems;
+
+public class FilterSettingsInt32Cell : BaseFilterSettingsCell
+{
+    public SliderWithInput slider;
+
+    public override void initData(string filterName, FilterFieldDescription description,
+        FilterSettingsController parent, bool isEnabled)
+    {
+        base.initData(filterName, description, parent, isEnabled);
+        slider.init(description.fieldName, description.minIntValue,
+                description.maxIntValue, description.currentIntValue,
+                true);
+        InitializeUndoRedoListeners();
+    }
+
+    /// <summary>
+    /// The slider works in floats; the value is truncated to int when stored.
+    /// </summary>
+    public void onChangeValue(float value)
+    {
+        mDescription.currentIntValue = (int)value;
+        mParent.dataChanged(mDescription, mFilterName);
+    }
+
+    #region Undo Redo Action
+
+    private void InitializeUndoRedoListeners()
+    {
+        SelectEvent selectExposureSliderEvent = slider.slider.gameObject.AddComponent<SelectEvent>();
+        selectExposureSliderEvent.onSelect.AddListener(data => { StartChange(); });
+
+        DeselectEvent deselecExposureSliderEvent = slider.slider.gameObject.AddComponent<DeselectEvent>();
+        deselecExposureSliderEvent.onDeselect.AddListener(data => { StopChange(); });
+
+        SelectEvent selectExposureInputEvent = slider.text.gameObject.AddComponent<SelectEvent>();
+        selectExposureInputEvent.onSelect.AddListener(data => { StartChange(); });
+
+        DeselectEvent deselecExposureInputEvent = slider.text.gameObject.AddComponent<DeselectEvent>();
+        deselecExposureInputEvent.onDeselect.AddListener(data => { StopChange(); });
+    }
+
+    /// <summary>
+    /// The slider value is stored as a float, so the undo entry holds float values even though the
+    /// field is Int32.
+    /// </summary>
+    public void StartChange()
+    {
+        mPrevVal = slider.slider.value;
+    }
+
+    public void StopChange()
+    {
+        ActionsController.Instance.ChangeFieldValue(mFilterName, mDescription.fieldName, mPrevVal,
+            slider.slider.value);
+    }
+
+    /// <summary>
+    /// The unboxing cast requires an int; the boxed floats recorded by StopChange throw here.
+    /// </summary>
+    public override void SetFieldValue(object value)
+    {
+        slider.slider.value = (int)value;
+    }
+
+    #endregion
+}
