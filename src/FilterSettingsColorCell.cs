@@ -16,6 +16,7 @@ public class FilterSettingsColorCell : BaseFilterSettingsCell
         preview.color = mRetColor;
         hexField.text = HEXConverter.colorToHex(mRetColor);
         fieldName.text = mDescription.fieldName;
+        InitializeUndoRedoListeners();
     }
 
     /// <summary>

@@ -55,12 +55,9 @@ public class FilterSettingsInt32Cell : BaseFilterSettingsCell
             slider.slider.value);
     }
 
-    /// <summary>
-    /// The unboxing cast requires an int; the boxed floats recorded by StopChange throw here.
-    /// </summary>
     public override void SetFieldValue(object value)
     {
-        slider.slider.value = (int)value;
+        slider.slider.value = (float)value;
     }
 
     #endregion
