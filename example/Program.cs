@@ -34,7 +34,7 @@ public static class Program
     {
         var words = line.Split(' ', 3);
         var target = words.Length > 1 ? GameObject.Find(words[1]) : null;
-        int frames;
+        var frames = 1;
         if (words[0] == "click" && target?.GetComponent<Button>() is Button button)
         {
             if (button.interactable) button.onClick.Invoke();
@@ -46,17 +46,17 @@ public static class Program
             input.onEndEdit.Invoke(input.text);
             EventSystem.current.SetSelectedGameObject(null);
         }
-        else if (words[0] == "set" && words.Length == 3 && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out var value)
-            && (target?.GetComponent<Slider>() != null || target?.GetComponent<Dropdown>() != null))
+        else if (words[0] == "set" && words.Length == 3 && target != null
+            && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out var value))
         {
             EventSystem.current.SetSelectedGameObject(target);
             if (target.GetComponent<Slider>() is Slider slider) slider.value = value;
-            else target.GetComponent<Dropdown>().value = (int)value;
+            else if (target.GetComponent<Dropdown>() is Dropdown dropdown) dropdown.value = (int)value;
             EventSystem.current.SetSelectedGameObject(null);
         }
         else if (words[0] == "wait" && words.Length == 2 && int.TryParse(words[1], out frames))
         {
-            for (var i = 0; i < frames; i++) Host.Frame(1 / 60f);
+            // RunFrames below runs them.
         }
         else if (line == "show")
         {
@@ -66,20 +66,20 @@ public static class Program
         {
             Console.WriteLine(Usage);
         }
-        RunFrames();
+        RunFrames(frames);
     }
 
-    static void RunFrames()
+    // At least the given frames, then more while a coroutine waits, for five seconds at most.
+    static void RunFrames(int frames = 1)
     {
         var clock = Stopwatch.StartNew();
         var last = clock.Elapsed;
-        do
+        for (var frame = 0; frame < frames || Host.Busy && !Host.quit && clock.Elapsed.TotalSeconds < 5; frame++)
         {
             Thread.Sleep(10);
             Host.Frame((float)(clock.Elapsed - last).TotalSeconds);
             last = clock.Elapsed;
         }
-        while (Host.Busy && !Host.quit && clock.Elapsed.TotalSeconds < 5);
     }
 
     static string Describe(GameObject shown)
