@@ -44,7 +44,7 @@ namespace UnityEngine
         {
             Time.deltaTime = deltaTime;
             var waiting = coroutines.ToList();
-            foreach (var behaviour in objects.Where(found => found.Live).SelectMany(found => found.components.OfType<MonoBehaviour>()).ToList())
+            foreach (var behaviour in SceneObjects.SelectMany(found => found.components.OfType<MonoBehaviour>()).ToList())
             {
                 if (!behaviour) continue;
                 if (!behaviour.started)
