@@ -35,11 +35,12 @@ public class FilterSettingsController : MonoBehaviour
         mCells.Clear();
         mFilterName = filterName;
 
+        Dictionary<Type, BaseFilterSettingsCell> prefabs = CellPrefabs();
         foreach (FilterFieldDescription field in fields)
         {
             Type type = Type.GetType(field.fieldTypeName);
             BaseFilterSettingsCell prefab;
-            if (type == null || !CellPrefabs().TryGetValue(type.IsEnum ? typeof(Enum) : type, out prefab))
+            if (type == null || !prefabs.TryGetValue(type.IsEnum ? typeof(Enum) : type, out prefab))
             {
                 Debug.LogError("No settings cell for the field " + field.fieldName + " of type " + field.fieldTypeName);
                 continue;
