@@ -43,8 +43,8 @@ public class FilterSettingsColorCell : BaseFilterSettingsCell
     }
 
     /// <summary>
-    /// Only picker changes update the description and notify the parent; typing in the hex field
-    /// updates the preview alone.
+    /// Picker changes, undo and redo update the description and notify the parent; typing in the
+    /// hex field updates the preview alone.
     /// </summary>
     public void colorChanged(Color col)
     {
@@ -84,7 +84,7 @@ public class FilterSettingsColorCell : BaseFilterSettingsCell
 
     public override void SetFieldValue(object value)
     {
-        hexField.text = (string)value;
+        colorChanged(HEXConverter.hexToColor((string)value));
     }
 
     #endregion

@@ -37,8 +37,8 @@ public class FilterSettingsEnumCell : BaseFilterSettingsCell
 
                 string nameOfCurrentEnumValue = Enum.GetName(enumType, description.currentEnumValue);
                 // FindIndex gives -1 when the stored value has no name in the enum.
-                dropdownMenu.value = listData.FindIndex(
-                    element => element.text.Equals(nameOfCurrentEnumValue));
+                dropdownMenu.SetValueWithoutNotify(listData.FindIndex(
+                    element => element.text.Equals(nameOfCurrentEnumValue)));
 
                 mPrevVal = description.currentEnumValue;
             }

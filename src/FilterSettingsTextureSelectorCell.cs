@@ -45,8 +45,8 @@ public class FilterSettingsTextureSelectorCell : BaseFilterSettingsCell
 
         dropdownMenu.options = listData;
         // Textures are selected by name; a stored name absent from the list gives index -1.
-        dropdownMenu.value = listData.FindIndex(
-            element => element.text.Equals(description.currentTexture2DValue));
+        dropdownMenu.SetValueWithoutNotify(listData.FindIndex(
+            element => element.text.Equals(description.currentTexture2DValue)));
 
         mPrevVal = description.currentTexture2DValue;
     }

@@ -7,7 +7,7 @@ using Xunit;
 
 public class FilterPanelTests : AppTest
 {
-    List<FilterFieldDescription> ShowFilter(string filterName, bool isEnabled = true)
+    List<FilterFieldDescription> ShowFilter(string filterName, bool isEnabled = true, string lut = "None")
     {
         var fields = new List<FilterFieldDescription>
         {
@@ -16,7 +16,7 @@ public class FilterPanelTests : AppTest
             new FilterFieldDescription { fieldName = "Day", fieldTypeName = "System.DayOfWeek", currentEnumValue = 1 },
             new FilterFieldDescription { fieldName = "Intensity", fieldTypeName = "System.Single", maxFloatValue = 1, currentFloatValue = 0.5f },
             new FilterFieldDescription { fieldName = "Steps", fieldTypeName = "System.Int32", maxIntValue = 10, currentIntValue = 3 },
-            new FilterFieldDescription { fieldName = "Lut", fieldTypeName = "UnityEngine.Texture2D, UnityEngine", currentTexture2DValue = "None" },
+            new FilterFieldDescription { fieldName = "Lut", fieldTypeName = "UnityEngine.Texture2D, UnityEngine", currentTexture2DValue = lut },
             new FilterFieldDescription { fieldName = "Offset", fieldTypeName = "UnityEngine.Vector2, UnityEngine" },
             new FilterFieldDescription { fieldName = "Scale", fieldTypeName = "UnityEngine.Vector3, UnityEngine" },
             new FilterFieldDescription { fieldName = "Caption", fieldTypeName = "System.String" },
@@ -67,6 +67,8 @@ public class FilterPanelTests : AppTest
         Assert.Equal("9", Find<InputField>("Steps/Input").text);
         Run("set Day/Dropdown 4", "click Redo");
         Assert.Equal(new Vector2(0, 0), fields[6].currentVector2Value);
+        Assert.Contains("Grade.Tint changed", Run("type Tint/Hex ff0000", "click Undo", "click Redo"));
+        Assert.Equal("#FF0000", HEXConverter.colorToHex(fields[1].currentColorValue));
     }
 
     [Fact]
@@ -111,6 +113,12 @@ public class FilterPanelTests : AppTest
         Assert.Equal(names, Find<Dropdown>("Lut/Dropdown").options.Select(option => option.text));
         Assert.Contains("Lut_Film.Lut changed", Run("set Lut/Dropdown " + names.IndexOf("Cold")));
         Assert.Equal("Cold", fields[5].currentTexture2DValue);
+        var changed = new List<string>();
+        Find<FilterSettingsController>("FilterSettings").onDataChanged.AddListener((filter, field) => changed.Add(field.fieldName));
+        ShowFilter("Lut_Film", lut: "Cold");
+        Assert.Equal(names.IndexOf("Cold"), Find<Dropdown>("Lut/Dropdown").value);
+        Assert.DoesNotContain("Lut", changed);
+        Assert.DoesNotContain("Day", changed);
 
         ShowFilter("Grade");
         Assert.Equal(new[] { "None" }, Find<Dropdown>("Lut/Dropdown").options.Select(option => option.text));

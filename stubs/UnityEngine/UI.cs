@@ -64,6 +64,8 @@ namespace UnityEngine.UI
             }
         }
 
+        public void SetValueWithoutNotify(int input) => m_Value = Math.Clamp(input, 0, options.Count - 1);
+
         public class OptionData
         {
             public string text;
