@@ -27,17 +27,17 @@ public class FilterSettingsInt32Cell : BaseFilterSettingsCell
 
     private void InitializeUndoRedoListeners()
     {
-        SelectEvent selectExposureSliderEvent = slider.slider.gameObject.AddComponent<SelectEvent>();
-        selectExposureSliderEvent.onSelect.AddListener(data => { StartChange(); });
+        SelectEvent selectSliderEvent = slider.slider.gameObject.AddComponent<SelectEvent>();
+        selectSliderEvent.onSelect.AddListener(data => { StartChange(); });
 
-        DeselectEvent deselecExposureSliderEvent = slider.slider.gameObject.AddComponent<DeselectEvent>();
-        deselecExposureSliderEvent.onDeselect.AddListener(data => { StopChange(); });
+        DeselectEvent deselectSliderEvent = slider.slider.gameObject.AddComponent<DeselectEvent>();
+        deselectSliderEvent.onDeselect.AddListener(data => { StopChange(); });
 
-        SelectEvent selectExposureInputEvent = slider.text.gameObject.AddComponent<SelectEvent>();
-        selectExposureInputEvent.onSelect.AddListener(data => { StartChange(); });
+        SelectEvent selectInputEvent = slider.text.gameObject.AddComponent<SelectEvent>();
+        selectInputEvent.onSelect.AddListener(data => { StartChange(); });
 
-        DeselectEvent deselecExposureInputEvent = slider.text.gameObject.AddComponent<DeselectEvent>();
-        deselecExposureInputEvent.onDeselect.AddListener(data => { StopChange(); });
+        DeselectEvent deselectInputEvent = slider.text.gameObject.AddComponent<DeselectEvent>();
+        deselectInputEvent.onDeselect.AddListener(data => { StopChange(); });
     }
 
     /// <summary>
