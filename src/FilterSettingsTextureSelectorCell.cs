@@ -70,10 +70,10 @@ public class FilterSettingsTextureSelectorCell : BaseFilterSettingsCell
     /// </summary>
     public override void SetFieldValue(object value)
     {
-        string nameOfCurrentEnumValue = (string)value;
+        string textureName = (string)value;
         isNeedCreateUndoAction = false;
         dropdownMenu.value = dropdownMenu.options.FindIndex(
-            element => element.text.Equals(nameOfCurrentEnumValue));
+            element => element.text.Equals(textureName));
         isNeedCreateUndoAction = true;
     }
 }
