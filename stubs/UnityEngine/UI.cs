@@ -57,10 +57,9 @@ namespace UnityEngine.UI
             get => m_Value;
             set
             {
-                value = Math.Clamp(value, 0, options.Count - 1);
-                if (m_Value == value) return;
-                m_Value = value;
-                onValueChanged.Invoke(value);
+                var old = m_Value;
+                SetValueWithoutNotify(value);
+                if (m_Value != old) onValueChanged.Invoke(m_Value);
             }
         }
 
